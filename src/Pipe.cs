@@ -491,13 +491,13 @@ public class Pipe : CPropFactory{
                 pos.z -= distance;
             }
 
-            // NewComponent23 gets one extra point at a fixed y of -15 and z of -161. Its mid x
-            // comes from pos, the last stepped point, which still holds vertex 3's x.
+            // NewComponent23 gets one extra point at a fixed y of -15 and z of -161. Each line
+            // keeps its own x: the left one vertex 3's (held by pos), the mid one vertex 5's.
             if (m_strPipeName.Equals("NewComponent23"))
             {
                 Vector3 tempPos = new Vector3(0f, -15f, -161f);
-                m_listLeftPos.Add(new Vector3(arrVert[5].x,tempPos.y,tempPos.z));
-                m_listMidPos.Add(new Vector3(pos.x, tempPos.y, tempPos.z));
+                m_listLeftPos.Add(new Vector3(pos.x,tempPos.y,tempPos.z));
+                m_listMidPos.Add(new Vector3(arrVert[5].x, tempPos.y, tempPos.z));
                 m_listRightPos.Add(new Vector3(arrVert[7].x, tempPos.y, tempPos.z));
             }
 
