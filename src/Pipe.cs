@@ -505,8 +505,8 @@ public class Pipe : CPropFactory{
         else if (m_strPipeName.Equals("NewComponent22"))
         {
             // Eleven points on a fixed zigzag: for i up to 5, x rises by 10 and z by 32.6 from
-            // vertex 8. Past that, x = 100 - 10i and z = (i - 5) * 32.6 with no vertex-8 offset,
-            // so i = 6 gives x 40 and z 32.6.
+            // vertex 8. Past that, x = 100 - 10i and z keeps rising by 32.6 from vertex 8,
+            // so i = 6 gives x 40 and z vertex 8's z + 195.6.
             float y = arrVert[8].y;
             float z = arrVert[8].z;
 
@@ -522,7 +522,7 @@ public class Pipe : CPropFactory{
                 else
                 {
                     x = 100 - i * 10;
-                    tempz = (i - 5) * 32.6f;
+                    tempz = z + i * 32.6f;
                 }
                 Vector3 pos = new Vector3(x, y, tempz);
                 m_listLeftPos.Add(new Vector3(arrVert[6].x, pos.y, pos.z));

@@ -177,7 +177,8 @@ public class GameTests {
 
         ComponentData twentyTwo = PopData("NewComponent22", 9);
         Assert.Equal(11, twentyTwo.m_listMidPos.Count);
-        Assert.Equal(40f, twentyTwo.m_listMidPos[6].x);
+        // Past i = 5 z keeps rising by 32.6 from vertex 8's -8
+        AssertPoint(40f, 16f, 187.6f, twentyTwo.m_listMidPos[6]);
     }
 
     [Fact]
