@@ -42,10 +42,10 @@ public class Pipe : CPropFactory{
     void InitData(string path)
     {
         m_strPipeName = string.Empty;
-        string[] array_strPhysh = path.Split('/');
+        string[] array_strPath = path.Split('/');
         if (!path.Equals("Pipe/ComponentStartPoint"))
         {
-            m_strPipeName = array_strPhysh[1];
+            m_strPipeName = array_strPath[1];
         }
 	}
 
@@ -557,35 +557,35 @@ public class Pipe : CPropFactory{
             return null;
         }
         // The named child is looked for first, and the root is used when no such child exists.
-        Transform pipTransform = obj.transform.FindChild(m_strPipeName);
+        Transform pipeTransform = obj.transform.FindChild(m_strPipeName);
 
-        if (pipTransform == null)
+        if (pipeTransform == null)
         {
-            pipTransform = obj.transform;
+            pipeTransform = obj.transform;
         }
 
-        GameObject children = pipTransform.gameObject;
+        GameObject objPipe = pipeTransform.gameObject;
         
-        if (children == null)
+        if (objPipe == null)
         {
             Debug.Log(m_strPipeName + "  " + m_strClonePath);
         }
 
         if (m_listLeftPos == null)
         {
-            InitListPosData(children);
+            InitListPosData(objPipe);
         }
 
-        ComponentData scriptData = children.GetComponent<ComponentData>();
+        ComponentData scriptData = objPipe.GetComponent<ComponentData>();
         if (scriptData == null) {
             // The ComponentData may sit one level deeper, under a child with the pipe's name or
             // the same name as this node. A missing child throws on the gameObject access.
-            Transform nextTrasform = children.transform.FindChild(m_strPipeName);
-            if (nextTrasform == null)
+            Transform nextTransform = objPipe.transform.FindChild(m_strPipeName);
+            if (nextTransform == null)
             {
-                nextTrasform = children.transform.FindChild( children.transform.name);
+                nextTransform = objPipe.transform.FindChild( objPipe.transform.name);
             }
-            scriptData = nextTrasform.gameObject.GetComponent<ComponentData>();
+            scriptData = nextTransform.gameObject.GetComponent<ComponentData>();
             if (scriptData == null)
             {
                 Debug.Log(m_strPipeName + " don't find");
