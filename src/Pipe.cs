@@ -93,7 +93,6 @@ public class Pipe : CPropFactory{
     /// </summary>
     void InitListFromVert(Vector3[] arrVert)
     {
-        int vertLength = arrVert.Length;
         // Straight pieces: points are stepped down z from vertex 3 by 3.98 until vertex 18's z is
         // reached. Mid and right reuse the x and y of vertices 5 and 7 at the same z. With vertex
         // 3 at z 0 and vertex 18 at z -10, the points land at -3.98 and -7.96.
@@ -329,7 +328,7 @@ public class Pipe : CPropFactory{
         else if (m_strPipeName.Equals("NewComponent1") || m_strPipeName.Equals("NewComponent8"))
         {
             // The bounds are checked before reading because the highest index read is 650.
-            if (vertLength < 651)
+            if (arrVert.Length < 651)
             {
                 Debug.Log(m_strPipeName);
                 return;
@@ -495,10 +494,9 @@ public class Pipe : CPropFactory{
             // keeps its own x: the left one vertex 3's (held by pos), the mid one vertex 5's.
             if (m_strPipeName.Equals("NewComponent23"))
             {
-                Vector3 tempPos = new Vector3(0f, -15f, -161f);
-                m_listLeftPos.Add(new Vector3(pos.x,tempPos.y,tempPos.z));
-                m_listMidPos.Add(new Vector3(arrVert[5].x, tempPos.y, tempPos.z));
-                m_listRightPos.Add(new Vector3(arrVert[7].x, tempPos.y, tempPos.z));
+                m_listLeftPos.Add(new Vector3(pos.x, -15f, -161f));
+                m_listMidPos.Add(new Vector3(arrVert[5].x, -15f, -161f));
+                m_listRightPos.Add(new Vector3(arrVert[7].x, -15f, -161f));
             }
 
         }
